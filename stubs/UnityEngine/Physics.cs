@@ -9,7 +9,6 @@ namespace UnityEngine {
         public Vector3 point;
         public Vector3 normal;
         public float distance;
-        public Collider collider;
     }
 
     public class Collider : Component {
@@ -76,7 +75,7 @@ namespace UnityEngine {
                 if ((layerMask & 1 << box.gameObject.layer) == 0 || box.isTrigger && queryTriggerInteraction == QueryTriggerInteraction.Ignore) continue;
                 if (box.Intersect(origin, direction, out float distance, out Vector3 normal) && distance <= maxDistance && (!hit || distance < hitInfo.distance)) {
                     hit = true;
-                    hitInfo = new RaycastHit { point = origin + direction * distance, normal = normal, distance = distance, collider = box };
+                    hitInfo = new RaycastHit { point = origin + direction * distance, normal = normal, distance = distance };
                 }
             }
             return hit;
