@@ -4,7 +4,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// Builds terrain meshes from a grayscale height texture, one vertex per sampled pixel. The result
-/// is split across several child meshes whenever one mesh would reach MeshVertexLimit.
+/// is split across several child meshes, at row ends, whenever one mesh would pass MeshVertexLimit.
 /// </summary>
 public class GrayScaleMesh : MonoBehaviour {
 
@@ -43,6 +43,7 @@ public class GrayScaleMesh : MonoBehaviour {
         foreach (KeyValuePair<Mesh, Transform> pair in meshTransforms)
         {
             Destroy(pair.Value.gameObject);
+            Destroy(pair.Key);
         }
         meshTransforms.Clear();
 
@@ -174,10 +175,12 @@ public class GrayScaleMesh : MonoBehaviour {
                     meshes[newMeshes[newMeshes.Count - 1]].Add(new Vector2(uv1, uv2));
 
                     //Check if new mesh is needed due to Int16 vertex exception
-                    if (verticies + 1 >= MeshVertexLimit)
+                    if (w == meshResolutionX - 1 && h + 1 < meshResolutionY && verticies + 1 + meshResolutionX > MeshVertexLimit)
                     {
-                        // Seals the full mesh. The vertex that reached the limit is also copied as
-                        // the first vertex of the next mesh.
+                        // Seals the mesh at the end of a row when the next row would pass the limit.
+                        // That row is also copied as the first row of the next mesh, so they join.
+                        List<Vector3> rowVertices = meshVertices[newMeshes[newMeshes.Count - 1]].GetRange(verticies + 1 - meshResolutionX, meshResolutionX);
+                        List<Vector2> rowUV = meshes[newMeshes[newMeshes.Count - 1]].GetRange(verticies + 1 - meshResolutionX, meshResolutionX);
                         newMeshes[newMeshes.Count - 1].vertices = meshVertices[newMeshes[newMeshes.Count-1]].ToArray();
                         //sets new mesh
                         newMeshes.Add(new Mesh());
@@ -189,9 +192,9 @@ public class GrayScaleMesh : MonoBehaviour {
                         Debug.Log("MeshChild" + meshes.Count + " created!");
 
                         //Restart with new mesh
-                        meshVertices[(newMeshes[newMeshes.Count - 1])].Add(new Vector3(posX, posY, posZ));
-                        meshes[newMeshes[newMeshes.Count - 1]].Add(new Vector2(uv1, uv2));
-                        verticies++;
+                        meshVertices[(newMeshes[newMeshes.Count - 1])].AddRange(rowVertices);
+                        meshes[newMeshes[newMeshes.Count - 1]].AddRange(rowUV);
+                        verticies += meshResolutionX - 1;
                     }
 
                     verticies++;

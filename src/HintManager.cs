@@ -76,8 +76,8 @@ public class HintManager : MonoBehaviour {
                     if(hintTracker[s] > 0)
                     {
                         allHintsProccedForIteration = false;
-                        // rand fell inside this species' cumulative band.
-                        if (rand < hintBoundary)
+                        // rand fell inside this species' own band.
+                        if (rand >= hintBoundary - pair.Value && rand < hintBoundary)
                         {
                             hintFound = true;
                             hintTracker[s]--;
@@ -172,7 +172,7 @@ public class HintManager : MonoBehaviour {
         }
     }
 
-    private void FixedUpdate()
+    private void Update()
     {
         hideHint();
     }

@@ -4,6 +4,7 @@ public class MapMarkerCamera : MonoBehaviour {
 
     private Color ambientColor;
     private Color color;
+    private bool fog;
     public string hexColor;
     private MiniMapCameraController camController;
 
@@ -23,6 +24,7 @@ public class MapMarkerCamera : MonoBehaviour {
     {
         if (camController.controlFog)
         {
+            fog = RenderSettings.fog;
             RenderSettings.fog = false;
         }
         ColorUtility.TryParseHtmlString(hexColor, out color);
@@ -33,7 +35,7 @@ public class MapMarkerCamera : MonoBehaviour {
     {
         if (camController.controlFog)
         {
-            RenderSettings.fog = true;
+            RenderSettings.fog = fog;
         }
         RenderSettings.ambientLight = ambientColor;
     }

@@ -7,6 +7,7 @@ public class MiniMap : MonoBehaviour {
     public Light caustics;
     private Color ambientColor;
     private Color mapColor;
+    private bool fog;
     public string mapHexColor;
     private MiniMapCameraController camController;
    
@@ -25,6 +26,7 @@ public class MiniMap : MonoBehaviour {
     {
         if (camController.controlFog)
         {
+            fog = RenderSettings.fog;
             RenderSettings.fog = false;
         }
         ColorUtility.TryParseHtmlString(mapHexColor, out mapColor);
@@ -39,7 +41,7 @@ public class MiniMap : MonoBehaviour {
     {
         if (camController.controlFog)
         {
-            RenderSettings.fog = true;
+            RenderSettings.fog = fog;
         }
         // Restores the ambient captured at Start, not the value in place just before OnPreCull.
         RenderSettings.ambientLight = ambientColor;

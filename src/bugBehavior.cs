@@ -49,7 +49,7 @@ public class bugBehavior : MonoBehaviour {
             }
             animator.SetBool("moving", true);
         }
-        if (navMeshAgent) {
+        if (navMeshAgent || Destinations.Length > 0) {
             currentDestination = Destinations[index].transform;
         }
     }

@@ -56,6 +56,13 @@ public class MotionTests : SceneTest {
         Assert.True(animator.GetBool("moving"));
         Near(new Vector3(0.2f, 0, 0), bug.transform.position);
         Assert.Equal(0.3f, Quaternion.Angle(Quaternion.identity, body.transform.rotation), 2);
+
+        bugBehavior inPlace = NewBug(0);
+        inPlace.navMeshAgent = false;
+        align inPlaceBody = inPlace.GetComponentInChildren<Animator>().gameObject.AddComponent<align>();
+        inPlaceBody.parentBug = inPlace;
+        Engine.Step();
+        Assert.Equal(0.3f, Quaternion.Angle(Quaternion.identity, inPlaceBody.transform.rotation), 2);
     }
 
     static Turbulence NewTurbulence() {

@@ -129,5 +129,10 @@ public class PlayTests : SceneTest {
         Assert.True(scene.hints.hint.gameObject.activeSelf);
         scene.Click(new Vector2(640, 360));
         Assert.False(scene.hints.hint.gameObject.activeSelf);
+
+        scene.hints.getHint();
+        Engine.Click(new Vector2(640, 360));
+        Engine.Step(0.01f);
+        Assert.False(scene.hints.hint.gameObject.activeSelf);
     }
 }

@@ -46,10 +46,13 @@ public class TerrainTests : SceneTest {
     }
 
     [Fact]
-    public void SplitsTheMeshAt65000Vertices() {
+    public void SplitsTheMeshAtTheRowEndBefore65000VerticesAndStartsTheNextWithThatRow() {
         NewTerrain(Heights(300, 300), 300, 300, false);
         Engine.Step();
-        Assert.Equal(new[] { 65000, 25001 }, Meshes().Select(mesh => mesh.vertices.Length).OrderByDescending(n => n));
+        Mesh[] meshes = Meshes();
+        Assert.Equal(new[] { 216 * 300, 85 * 300 }, meshes.Select(mesh => mesh.vertices.Length));
+        Assert.Equal(meshes[0].vertices.Skip(215 * 300), meshes[1].vertices.Take(300));
+        Assert.Equal(meshes[0].uv.Skip(215 * 300), meshes[1].uv.Take(300));
     }
 
     [Fact]
@@ -65,9 +68,11 @@ public class TerrainTests : SceneTest {
     public void DynamicGenerationRebuildsEachFrameAndClearsWhenTheCheckFails() {
         GrayScaleMesh terrain = NewTerrain(Heights(4, 3), 4, 3, true);
         Engine.Step();
+        Mesh first = Assert.Single(Meshes());
         terrain.sourceTexture.SetPixel(0, 0, new Color(1, 1, 1));
         Engine.Step();
         Assert.Equal(1 + 5, Assert.Single(Meshes()).vertices[0].y, 3);
+        Assert.False(first);
 
         terrain.meshResolutionY = 0;
         Engine.Step();
