@@ -9,7 +9,7 @@ public class SetRenderQueue : MonoBehaviour
 	protected void Start()
 	{
 		// A null queues also skips setting queue.
-		if (!(bool)GetComponent<Renderer>() || !(bool)GetComponent<Renderer>().sharedMaterial || queues == null)
+		if (!GetComponent<Renderer>() || !GetComponent<Renderer>().sharedMaterial || queues == null)
 		{
 			return;
 		}
