@@ -133,7 +133,6 @@ public class GrayScaleMesh : MonoBehaviour {
     //Calculate the mesh vertices based on Texture2D pixel value
     void calculateVertices(Texture2D texture, Material meshMaterial)
     {
-        int vertices = meshResolutionX * meshResolutionY;
         Vector3 pos = transform.position;
         // meshResolutionCheck has made both resolutions positive, so these divisions are never by
         // zero. Integer stride, e.g. a 512-wide texture at resolution 128 samples every 4th pixel.
@@ -147,7 +146,7 @@ public class GrayScaleMesh : MonoBehaviour {
         Debug.Log("uIncrement: " + uIncrement + " vIncrement: " + vIncrement);
         Debug.Log("Vertices = " + meshResolutionX + " * " + meshResolutionY + " = " + meshResolutionX * meshResolutionY);
 
-        int verticies = 0;
+        int vertexCount = 0;
         //Handler of Int16 Max vertex count exception
 
         List<Mesh> newMeshes = new List<Mesh>();
@@ -175,29 +174,29 @@ public class GrayScaleMesh : MonoBehaviour {
                     meshes[newMeshes[newMeshes.Count - 1]].Add(new Vector2(uv1, uv2));
 
                     //Check if new mesh is needed due to Int16 vertex exception
-                    if (w == meshResolutionX - 1 && h + 1 < meshResolutionY && verticies + 1 + meshResolutionX > MeshVertexLimit)
+                    if (w == meshResolutionX - 1 && h + 1 < meshResolutionY && vertexCount + 1 + meshResolutionX > MeshVertexLimit)
                     {
                         // Seals the mesh at the end of a row when the next row would pass the limit.
                         // That row is also copied as the first row of the next mesh, so they join.
-                        List<Vector3> rowVertices = meshVertices[newMeshes[newMeshes.Count - 1]].GetRange(verticies + 1 - meshResolutionX, meshResolutionX);
-                        List<Vector2> rowUV = meshes[newMeshes[newMeshes.Count - 1]].GetRange(verticies + 1 - meshResolutionX, meshResolutionX);
+                        List<Vector3> rowVertices = meshVertices[newMeshes[newMeshes.Count - 1]].GetRange(vertexCount + 1 - meshResolutionX, meshResolutionX);
+                        List<Vector2> rowUV = meshes[newMeshes[newMeshes.Count - 1]].GetRange(vertexCount + 1 - meshResolutionX, meshResolutionX);
                         newMeshes[newMeshes.Count - 1].vertices = meshVertices[newMeshes[newMeshes.Count-1]].ToArray();
                         //sets new mesh
                         newMeshes.Add(new Mesh());
                         meshTransforms.Add(newMeshes[newMeshes.Count - 1], createNewMeshGameObject(texture, meshMaterial, "MeshChild" + meshes.Count));
                         meshVertices.Add(newMeshes[newMeshes.Count - 1], new List<Vector3>());
                         meshes.Add(newMeshes[newMeshes.Count - 1], new List<Vector2>());
-                        verticies = 0;
+                        vertexCount = 0;
 
                         Debug.Log("MeshChild" + meshes.Count + " created!");
 
                         //Restart with new mesh
                         meshVertices[(newMeshes[newMeshes.Count - 1])].AddRange(rowVertices);
                         meshes[newMeshes[newMeshes.Count - 1]].AddRange(rowUV);
-                        verticies += meshResolutionX - 1;
+                        vertexCount += meshResolutionX - 1;
                     }
 
-                    verticies++;
+                    vertexCount++;
                 }
 
                 uv1 += uIncrement;
