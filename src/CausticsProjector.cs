@@ -25,10 +25,10 @@ public class CausticsProjector : MonoBehaviour
         if (causticsTextures != null && causticsTextures.Length >= 1)
         {
             // Select a caustic texture from the array based on the frame rate and total number of textures  
-            int AnimateTextureCaustics = (int)(Time.time * FramesPerSecond) % causticsTextures.Length;
+            int textureIndex = (int)(Time.time * FramesPerSecond) % causticsTextures.Length;
 
             // Example: 30 fps, 16 textures, Time.time 1.0 gives 30 % 16 = 14. The sequence loops.
-            spotLight.cookie = causticsTextures[AnimateTextureCaustics];
+            spotLight.cookie = causticsTextures[textureIndex];
         }
     }
 }
